@@ -1,0 +1,10 @@
+// Stand-in for TextMeshPro: a UI text that holds its string.
+using UnityEngine;
+
+namespace TMPro
+{
+    public class TextMeshProUGUI : MonoBehaviour
+    {
+        public string text;
+    }
+}
