@@ -69,6 +69,8 @@ public class InputManager : MonoBehaviour
 
     void OnDisable()
     {
+        // A destroyed duplicate shares these actions with the kept instance, so it leaves them enabled.
+        if (Instance != this) return;
         moveAction.Disable();
         jumpAction.Disable();
         rollAction.Disable();
