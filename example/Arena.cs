@@ -94,8 +94,9 @@ public static class Arena
             spawns.Add(Place("ArrowSpawn", -9.5f, row - 3.5f));
         }
         GameObject arrowEvent = Place("ArrowEvent", 0f, 0f);
-        Set(arrowEvent.AddComponent<ArrowEvent>(), "arrowPrefab", arrowPrefab);
-        Set(arrowEvent.GetComponent<ArrowEvent>(), "spawnPos", spawns);
+        ArrowEvent arrows = arrowEvent.AddComponent<ArrowEvent>();
+        Set(arrows, "arrowPrefab", arrowPrefab);
+        Set(arrows, "spawnPos", spawns);
 
         List<GameObject> up = new List<GameObject>();
         List<GameObject> down = new List<GameObject>();
@@ -105,12 +106,14 @@ public static class Arena
             down.Add(Hazard<FlameThrowerController>("FlameThrower", x, -4f, 1f, 2f));
         }
         GameObject flameEvent = Place("FlameThrowerEvent", 0f, 0f);
-        Set(flameEvent.AddComponent<FlameThrowerEvent>(), "upFlameThrowers", up);
-        Set(flameEvent.GetComponent<FlameThrowerEvent>(), "downFlameThrowers", down);
+        FlameThrowerEvent flames = flameEvent.AddComponent<FlameThrowerEvent>();
+        Set(flames, "upFlameThrowers", up);
+        Set(flames, "downFlameThrowers", down);
 
         GameObject meteorEvent = Place("MeteorEvent", 0f, 0f);
-        Set(meteorEvent.AddComponent<MeteorEvent>(), "player", player);
-        Set(meteorEvent.GetComponent<MeteorEvent>(), "meteorPrefab", meteorPrefab);
+        MeteorEvent meteors = meteorEvent.AddComponent<MeteorEvent>();
+        Set(meteors, "player", player);
+        Set(meteors, "meteorPrefab", meteorPrefab);
 
         SpikeEvent spikeEvent = Place("SpikeEvent", 0f, 0f).AddComponent<SpikeEvent>();
         Set(spikeEvent, "leftSpikes", new List<GameObject> { Hazard<SpikeController>("Spike", -5f, 2f, 1f, 1f) });
