@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Arena
 {
-    public static InputActionAsset inputAsset = new InputActionAsset();
+    private static InputActionAsset inputAsset = new InputActionAsset();
     private static GameObject arrowPrefab = Prefab("Arrow", 0.8f, 0.3f);
     private static GameObject markerPrefab = Prefab("Marker", 0.5f, 0.5f);
     private static GameObject meteorPrefab = Prefab("Meteor", 0.8f, 0.8f);
