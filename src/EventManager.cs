@@ -164,14 +164,14 @@ public class EventManager : MonoBehaviour
                 break;
 
             case levels.level4:
-                // Spawns one meteor every frame of level4 in addition to the timed batch of three.
-                meteorEvent.SpawnMeteor(1);
                 arrowEventCooldown = 4f;
                 meteorThrowerEventCooldown = 7f;
 
 
                 if(timer > (meteorThrowerEventCooldown + lastTimeMeteorEvent))
                 {
+                    // One meteor in addition to the batch of three, on the same cooldown.
+                    meteorEvent.SpawnMeteor(1);
                     meteorEvent.SpawnMeteor(3);
                     lastTimeMeteorEvent = timer;
                 }

@@ -120,7 +120,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Level3StartsAt75SecondsWithAllFlamesAndLevel4At120WithFullFasterVolleys()
+    public void Level3StartsAt75SecondsWithAllFlamesAndLevel4At120WithFullFasterVolleysAndTimedMeteors()
     {
         Assert.Equal(5, VolleyAt(74.9f));
         Assert.Equal(7, VolleyAt(75.1f));
@@ -129,6 +129,9 @@ public class GameTests
         Assert.Equal(7, VolleyAt(119.9f));
         Assert.Equal(8, VolleyAt(120.1f));
         Assert.Equal(9f, Find("ArrowEvent")[0].GetComponent<ArrowEvent>().arrowSpeed);
+        int meteors = Find("Meteor(Clone)").Length;
+        PlayerLoop.Run(0.5f);
+        Assert.Equal(meteors, Find("Meteor(Clone)").Length);
     }
 
     /// <summary>
