@@ -31,8 +31,8 @@ public class InputManager : MonoBehaviour
         }
         else
         {
-            // Destroy is deferred, so the duplicate's Awake still finishes and subscribes to the
-            // action asset.
+            // Destroy is deferred, so the duplicate's Awake still finishes, but only the kept
+            // instance subscribes to the action asset.
             Destroy(gameObject);
         }
 
@@ -41,7 +41,7 @@ public class InputManager : MonoBehaviour
         jumpAction = inputActionAsset.FindActionMap("Player").FindAction("Jump");
         rollAction = inputActionAsset.FindActionMap("Player").FindAction("Roll");
 
-        RegisterInputActions();
+        if (Instance == this) RegisterInputActions();
     }
 
 
