@@ -85,5 +85,6 @@ public class FlameThrowerController : MonoBehaviour
         flameThrowerMode = false;
         flameThrowerTimer = 0f;
         isFiring = false;
+        makeActiveFor3Second = false;
     }
 }
