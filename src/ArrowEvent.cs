@@ -32,8 +32,9 @@ public class ArrowEvent : MonoBehaviour
                 {
                     DestroyAllObjectsInList(currentEvent);
                     // Removing from allEvents inside the loop shifts later volleys down one index,
-                    // so the next volley is skipped for this frame.
+                    // so i steps back to move the next volley this frame too.
                     allEvents.Remove(currentEvent);
+                    i--;
                     break;
                 }
             }
