@@ -8,19 +8,19 @@ public class Timer : MonoBehaviour
 {
 
     [SerializeField] private TextMeshProUGUI timerTEXT;
-    private float dk2 = 120f;
-    private float gecenZaman = 0f;
+    private float countdownDuration = 120f;
+    private float elapsedTime = 0f;
     private int seconds;
     private int minutes;
 
     void Update()
     {
-        gecenZaman += Time.deltaTime;
+        elapsedTime += Time.deltaTime;
 
         // Past zero the remainder goes negative; at 130 s elapsed it shows minutes -1 and seconds
         // -10, since the clock is not clamped.
-        seconds = Mathf.FloorToInt((dk2 - gecenZaman) % 60);
-        minutes = Mathf.FloorToInt((dk2 - gecenZaman) / 60);
+        seconds = Mathf.FloorToInt((countdownDuration - elapsedTime) % 60);
+        minutes = Mathf.FloorToInt((countdownDuration - elapsedTime) / 60);
 
         timerTEXT.text = string.Format("{0:00}:{1:00}", minutes, seconds);
 
