@@ -102,9 +102,9 @@ public class ArrowEvent : MonoBehaviour
         for (int i = 0; i < number; i++)
         {
 
-            int b = UnityEngine.Random.Range(0, allPos.Count);
-            choicedPos.Add(allPos[b]);
-            allPos.Remove(allPos[b]);
+            int randomIndex = UnityEngine.Random.Range(0, allPos.Count);
+            choicedPos.Add(allPos[randomIndex]);
+            allPos.Remove(allPos[randomIndex]);
         }
         return choicedPos;
 

@@ -65,9 +65,9 @@ public class FlameThrowerEvent : MonoBehaviour
         List<GameObject> copyAllFlameThrowers = new List<GameObject>(allFlameThrowers);
         for (int i = 0; i < 5; i++)
         {
-            int b = Random.Range(0, copyAllFlameThrowers.Count);
-            copyAllFlameThrowers[b].GetComponent<FlameThrowerController>().makeActive3Second();
-            copyAllFlameThrowers.Remove(copyAllFlameThrowers[b]);
+            int randomIndex = Random.Range(0, copyAllFlameThrowers.Count);
+            copyAllFlameThrowers[randomIndex].GetComponent<FlameThrowerController>().makeActive3Second();
+            copyAllFlameThrowers.Remove(copyAllFlameThrowers[randomIndex]);
         }
     }
 
