@@ -51,23 +51,19 @@ public class ArrowEvent : MonoBehaviour
         switch (level)
         {
             case 1:
-                List<GameObject> currentPosition1 = RandomChoicePos(4);
-                spawnArrows(currentPosition1);
+                spawnArrows(RandomChoicePos(4));
                 break;
 
             case 2:
-                List<GameObject> currentPosition2 = RandomChoicePos(5);
-                spawnArrows(currentPosition2);
+                spawnArrows(RandomChoicePos(5));
                 break;
 
             case 3:
-                List<GameObject> currentPosition3 = RandomChoicePos(7);
-                spawnArrows(currentPosition3);
+                spawnArrows(RandomChoicePos(7));
                 break;
 
             case 4:
-                List<GameObject> currentPosition4 = RandomChoicePos(8);
-                spawnArrows(currentPosition4);
+                spawnArrows(RandomChoicePos(8));
                 break;
 
         }
