@@ -26,7 +26,6 @@ public class MeteorEvent : MonoBehaviour
     /// </summary>
     public void SpawnMeteor(int numberOfSpawn)
     {
-        spawnPos = player.transform.position;
         for (int i = 0; i < numberOfSpawn; i++)
         {
             spawnPos = UnityEngine.Random.insideUnitCircle * 2 + new Vector2(player.transform.position.x, player.transform.position.y + 15);
