@@ -116,9 +116,7 @@ public class EventManager : MonoBehaviour
                 }
 
 
-                // The flame check uses arrowEventCooldown, which equals flameThrowerEventCooldown
-                // (7 s) only while in level2.
-                if (timer > (lastTimeFlameEvent + arrowEventCooldown))
+                if (timer > (lastTimeFlameEvent + flameThrowerEventCooldown))
                 {
                     flameThrowerEvent.startFlameThrowers(2);
                     lastTimeFlameEvent = timer;
