@@ -49,8 +49,7 @@ public class MeteorController : MonoBehaviour
 
     }
     /// <summary>
-    /// Unity creates components itself, so this constructor does not run with an argument from the
-    /// shown code.
+    /// Unity creates components itself, so nothing calls this constructor with an argument.
     /// </summary>
     public MeteorController(Vector3 destination)
     {

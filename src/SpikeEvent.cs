@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds spike groups by column; TriggerSpikes has no effect for any level and nothing shown calls
-/// it.
+/// Holds spike groups by column; TriggerSpikes has no effect for any level and nothing calls it.
 /// </summary>
 public class SpikeEvent : MonoBehaviour
 {
