@@ -9,7 +9,8 @@ using Xunit;
 
 /// <summary>
 /// One test for each thing the game does, on the example's arena, run by the stand-in's frame loop
-/// as the game runs, then the rules they rest on. The engine's state is static, so the tests run one at a time.
+/// as the game runs, then the rules they rest on. The engine's state is static, so the tests run
+/// one at a time.
 /// </summary>
 public class GameTests
 {
